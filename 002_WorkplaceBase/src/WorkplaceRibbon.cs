@@ -7,7 +7,6 @@ using System.Reflection;
 
 using Microsoft.Office.Core;
 using Workplace.Base.Util;
-using Workplace.Base.Util.ServiceUtil;
 
 namespace Workplace.Base
 {
