@@ -51,11 +51,10 @@ namespace Workplace.Base.Assistant {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://assistant.base.workplace/", ResponseNamespace="http://assistant.base.workplace/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public loadWorkplaceFileResponse loadWorkplaceFile(string franchise, string fileName) {
+        public string loadWorkplaceFile(string[] extensions) {
             object[] results = this.Invoke("loadWorkplaceFile", new object[] {
-                        franchise,
-                        fileName});
-            return ((loadWorkplaceFileResponse)(results[0]));
+                        extensions});
+            return ((string)(results[0]));
         }
         
         /// <remarks/>
@@ -75,10 +74,11 @@ namespace Workplace.Base.Assistant {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://assistant.base.workplace/", ResponseNamespace="http://assistant.base.workplace/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public publishWorkplaceFileResponse publishWorkplaceFile(string documentPath) {
+        public string publishWorkplaceFile(string documentPath, string identifier) {
             object[] results = this.Invoke("publishWorkplaceFile", new object[] {
-                        documentPath});
-            return ((publishWorkplaceFileResponse)(results[0]));
+                        documentPath,
+                        identifier});
+            return ((string)(results[0]));
         }
         
         /// <remarks/>
@@ -97,14 +97,11 @@ namespace Workplace.Base.Assistant {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://assistant.base.workplace/", ResponseNamespace="http://assistant.base.workplace/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public string selectWorkplaceFileForPublication(bool includeResources, string documentLocale, string binding, string[] exportExtensions, string intent) {
+        public RemotePublishOp selectWorkplaceFileForPublication(string[] exportExtensions, string defaultExtension) {
             object[] results = this.Invoke("selectWorkplaceFileForPublication", new object[] {
-                        includeResources,
-                        documentLocale,
-                        binding,
                         exportExtensions,
-                        intent});
-            return ((string)(results[0]));
+                        defaultExtension});
+            return ((RemotePublishOp)(results[0]));
         }
         
         /// <remarks/>
@@ -112,6 +109,39 @@ namespace Workplace.Base.Assistant {
         public void synchronizeLock(string documentPath) {
             this.Invoke("synchronizeLock", new object[] {
                         documentPath});
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.3038")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://assistant.base.workplace/")]
+    public partial class RemotePublishOp {
+        
+        private string fileNameField;
+        
+        private string identifierField;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string fileName {
+            get {
+                return this.fileNameField;
+            }
+            set {
+                this.fileNameField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string identifier {
+            get {
+                return this.identifierField;
+            }
+            set {
+                this.identifierField = value;
+            }
         }
     }
     
