@@ -82,6 +82,9 @@ namespace Workplace.Outlook_2003
             // register our listeners to receive events when new windows (explorer/inspector) are opened
             inspectors.NewInspector += new Outlook.InspectorsEvents_NewInspectorEventHandler(inspectors_NewInspector);
             explorers.NewExplorer += new Outlook.ExplorersEvents_NewExplorerEventHandler(explorers_NewExplorer);
+
+            // Started once every window listens to it; its first poll enables the buttons.
+            poller.Start();
         }
 
         /// <summary>
@@ -89,6 +92,9 @@ namespace Workplace.Outlook_2003
         /// </summary>
         private void ThisAddIn_Shutdown(object sender, EventArgs e)
         {
+            // The poller's thread would keep Outlook from ending.
+            poller.Stop();
+            LogUtil.Dispose();
         }
 
         /// <summary>

@@ -13,6 +13,16 @@ namespace Workplace.Outlook_2003.Controller
         }
 
         #region ... BaseWrapper ...
+        protected override void AddEventListeners()
+        {
+            ((Outlook.ItemEvents_10_Event)Wrapped).Close += new Outlook.ItemEvents_10_CloseEventHandler(Wrapper_Close);
+        }
+
+        protected override void RemoveEventListeners()
+        {
+            ((Outlook.ItemEvents_10_Event)Wrapped).Close -= new Outlook.ItemEvents_10_CloseEventHandler(Wrapper_Close);
+        }
+
         private void Wrapper_Close(ref bool Cancel)
         {
             Wrapper_Close();

@@ -8,8 +8,6 @@ using Workplace.Outlook_2003.Util;
 using Workplace.Base.Util;
 using Workplace.Outlook_2003.Controller;
 using Workplace.Base.UI;
-using Workplace.Base.Toc;
-using Workplace.Base.Util.Exception;
 using Workplace.Base.Util.Wrapper;
 
 namespace Workplace.Outlook_2003.UI

@@ -31,6 +31,32 @@ namespace Workplace.Outlook_2003.UI
         }
 
 
+        /// <summary>
+        /// The Workplace menu and toolbar go into the explorer's command bars, the publish buttons
+        /// into them, and selection and folder changes refresh the buttons.
+        /// </summary>
+        public void Attach()
+        {
+            if (Workplace.Base.Util.LogUtil.IsDebugEnabled())
+                Workplace.Base.Util.LogUtil.Debug("Attach ExplorerUI");
+            uiControls.Attach(explorer.Wrapped.CommandBars, true, true);
+            publishUI.Attach();
+            Outlook.ExplorerEvents_10_Event events = (Outlook.ExplorerEvents_10_Event) explorer.Wrapped;
+            events.SelectionChange += new Outlook.ExplorerEvents_10_SelectionChangeEventHandler(explorer_SelectionChange);
+            events.FolderSwitch += new Outlook.ExplorerEvents_10_FolderSwitchEventHandler(explorer_FolderSwitch);
+        }
+
+        public void Detach()
+        {
+            if (Workplace.Base.Util.LogUtil.IsDebugEnabled())
+                Workplace.Base.Util.LogUtil.Debug("Detach ExplorerUI");
+            Outlook.ExplorerEvents_10_Event events = (Outlook.ExplorerEvents_10_Event) explorer.Wrapped;
+            events.SelectionChange -= new Outlook.ExplorerEvents_10_SelectionChangeEventHandler(explorer_SelectionChange);
+            events.FolderSwitch -= new Outlook.ExplorerEvents_10_FolderSwitchEventHandler(explorer_FolderSwitch);
+            publishUI.Detach();
+            uiControls.RemoveControls();
+        }
+
         public void RefreshState(bool newState)
         {
             publishUI.RefreshState(newState);

@@ -89,6 +89,30 @@ namespace Workplace.Outlook_2003.UI
             controller = Controller;
         }
 
+        /// <summary>
+        /// Puts the attach buttons into the Workplace menu and onto the Workplace toolbar.
+        /// </summary>
+        public override void Attach()
+        {
+            base.Attach();
+            attachTopBtn = (Office.CommandBarButton) uiControls.GetRegularMenuControls().Add(Office.MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+            attachTopBtn.Tag = ControlUtil.CreateBtnTag(ATTACH_TAG_TOP);
+            attachTopBtn.Caption = "&Insert";
+            attachTopBtn.Click += new Office._CommandBarButtonEvents_ClickEventHandler(attachButton_Click);
+            attachCmdBtn = (Office.CommandBarButton) uiControls.GetToolBarControls().Add(Office.MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+            attachCmdBtn.Tag = ControlUtil.CreateBtnTag(ATTACH_TAG_CMD);
+            attachCmdBtn.Caption = "Insert";
+            attachCmdBtn.Click += new Office._CommandBarButtonEvents_ClickEventHandler(attachButton_Click);
+            RefreshState(onlineState);
+        }
+
+        public override void Detach()
+        {
+            attachTopBtn.Click -= new Office._CommandBarButtonEvents_ClickEventHandler(attachButton_Click);
+            attachCmdBtn.Click -= new Office._CommandBarButtonEvents_ClickEventHandler(attachButton_Click);
+            base.Detach();
+        }
+
         public override void RefreshState(bool newState)
         {
             onlineState = newState;

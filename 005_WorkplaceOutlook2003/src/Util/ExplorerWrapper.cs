@@ -12,5 +12,21 @@ namespace Workplace.Outlook_2003.Util
             :base(explorer)
         {
         }
+
+        protected override void AddEventListeners()
+        {
+            Outlook.ExplorerEvents_10_Event events = (Outlook.ExplorerEvents_10_Event)Wrapped;
+            events.Activate += new Outlook.ExplorerEvents_10_ActivateEventHandler(Wrapper_Activate);
+            events.Deactivate += new Outlook.ExplorerEvents_10_DeactivateEventHandler(Wrapper_Deactivate);
+            events.Close += new Outlook.ExplorerEvents_10_CloseEventHandler(Wrapper_Close);
+        }
+
+        protected override void RemoveEventListeners()
+        {
+            Outlook.ExplorerEvents_10_Event events = (Outlook.ExplorerEvents_10_Event)Wrapped;
+            events.Activate -= new Outlook.ExplorerEvents_10_ActivateEventHandler(Wrapper_Activate);
+            events.Deactivate -= new Outlook.ExplorerEvents_10_DeactivateEventHandler(Wrapper_Deactivate);
+            events.Close -= new Outlook.ExplorerEvents_10_CloseEventHandler(Wrapper_Close);
+        }
    }
 }
