@@ -21,6 +21,45 @@ namespace Workplace.Outlook_2007
 
         private ApplicationUI appUI;
 
+        /// <summary>
+        /// Windows already open are wired before the new-window events are subscribed. The poller
+        /// starts last, once every UI listens to it.
+        /// </summary>
+        private void ThisAddIn_Startup(object sender, EventArgs e)
+        {
+            if (LogUtil.IsDebugEnabled())
+                LogUtil.Debug("New Outlook");
+
+            wrappedExplorers = new Dictionary<Guid, ExplorerWrapper>();
+            wrappedInspectors = new Dictionary<Guid, InspectorWrapper>();
+
+            explorers = this.Application.Explorers;
+            inspectors = this.Application.Inspectors;
+
+            foreach (Outlook.Explorer explorer in explorers)
+                explorers_ExistingExplorer(explorer);
+
+            foreach (Outlook.Inspector inspector in inspectors)
+                inspectors_ExistingInspector(inspector);
+
+            explorers.NewExplorer += new Outlook.ExplorersEvents_NewExplorerEventHandler(explorers_NewExplorer);
+            inspectors.NewInspector += new Outlook.InspectorsEvents_NewInspectorEventHandler(inspectors_NewInspector);
+
+            poller.StateChanged += getAppUI().RefreshState;
+
+            poller.Start();
+        }
+
+        /// <summary>
+        /// Stopping the poller ends its thread, so Outlook can end.
+        /// </summary>
+        private void ThisAddIn_Shutdown(object sender, EventArgs e)
+        {
+            poller.Stop();
+
+            LogUtil.Dispose();
+        }
+
         #region Events for root objects
 
         /// <summary>

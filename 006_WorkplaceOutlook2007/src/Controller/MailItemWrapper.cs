@@ -20,6 +20,16 @@ namespace Workplace.Outlook_2007.Controller
 
         #region Events
 
+        protected override void AddEventListeners()
+        {
+            ((ItemEvents_10_Event)Wrapped).Close += new ItemEvents_10_CloseEventHandler(Wrapper_Close);
+        }
+
+        protected override void RemoveEventListeners()
+        {
+            ((ItemEvents_10_Event)Wrapped).Close -= new ItemEvents_10_CloseEventHandler(Wrapper_Close);
+        }
+
         /// <summary>
         /// Event when milt item is closed.
         /// </summary>

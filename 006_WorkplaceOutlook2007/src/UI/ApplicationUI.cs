@@ -25,6 +25,21 @@ namespace Workplace.Outlook_2007.UI
         {
             application = Application;
             onlineState = OnlineState;
+
+            ((ApplicationEvents_11_Event)application).ItemContextMenuDisplay += new ApplicationEvents_11_ItemContextMenuDisplayEventHandler(application_ItemContextMenuDisplay);
+        }
+
+        /// <summary>
+        /// Outlook builds the item context menu anew each time it shows it, so the button is added
+        /// each time, enabled while online with only mails selected.
+        /// </summary>
+        private void application_ItemContextMenuDisplay(CommandBar CommandBar, Selection Selection)
+        {
+            publishCmButton = (CommandBarButton)CommandBar.Controls.Add(MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+            publishCmButton.Tag = ControlUtil.CreateBtnTag("PublishCm");
+            publishCmButton.Caption = "&Publish to Workplace";
+            publishCmButton.Enabled = onlineState && SelectionUtil.HasOnlyMails(Selection);
+            publishCmButton.Click += new _CommandBarButtonEvents_ClickEventHandler(publishCmButton_Click);
         }
 
         private void publishCmButton_Click(CommandBarButton Ctrl, ref bool CancelDefault)

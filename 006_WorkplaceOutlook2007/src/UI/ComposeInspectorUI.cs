@@ -1,7 +1,6 @@
 using Microsoft.Office.Interop.Outlook;
 using Workplace.Base.Controller;
 using Workplace.Outlook_2007.Util;
-using DisplayStrings = Workplace.Base.Resource.Translator;
 using Workplace.Base.Util;
 
 namespace Workplace.Outlook_2007.UI

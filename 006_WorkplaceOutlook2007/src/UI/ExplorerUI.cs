@@ -35,6 +35,40 @@ namespace Workplace.Outlook_2007.UI
             return true;
         }
 
+        /// <summary>
+        /// The Workplace menu and toolbar go into the explorer's command bars and the publish
+        /// buttons into them.
+        /// </summary>
+        public void Attach()
+        {
+            if (LogUtil.IsDebugEnabled())
+                LogUtil.Debug("Attach ExplorerUI");
+
+            uiControls.Attach(explorer.Wrapped.CommandBars, true, true);
+            publishUI.Attach();
+
+            ((ExplorerEvents_10_Event)explorer.Wrapped).SelectionChange += new ExplorerEvents_10_SelectionChangeEventHandler(explorer_SelectionChange);
+            ((ExplorerEvents_10_Event)explorer.Wrapped).FolderSwitch += new ExplorerEvents_10_FolderSwitchEventHandler(explorer_FolderSwitch);
+
+            if (LogUtil.IsDebugEnabled())
+                LogUtil.Debug("Attached ExplorerUI");
+        }
+
+        public void Detach()
+        {
+            if (LogUtil.IsDebugEnabled())
+                LogUtil.Debug("Detach ExplorerUI");
+
+            ((ExplorerEvents_10_Event)explorer.Wrapped).SelectionChange -= new ExplorerEvents_10_SelectionChangeEventHandler(explorer_SelectionChange);
+            ((ExplorerEvents_10_Event)explorer.Wrapped).FolderSwitch -= new ExplorerEvents_10_FolderSwitchEventHandler(explorer_FolderSwitch);
+
+            publishUI.Detach();
+            uiControls.RemoveControls();
+
+            if (LogUtil.IsDebugEnabled())
+                LogUtil.Debug("Detached ExplorerUI");
+        }
+
         public void RefreshState(bool newState)
         {
             publishUI.RefreshState(newState);

@@ -2,7 +2,6 @@ using System;
 using Workplace.Outlook_2007.Util;
 using Microsoft.Office.Interop.Outlook;
 using Workplace.Base.Controller;
-using Workplace.Base.Connector;
 using Exception = System.Exception;
 
 namespace Workplace.Outlook_2007.UI

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Office.Core;
 using Workplace.Base.Controller;
 
@@ -25,6 +26,34 @@ namespace Workplace.Outlook_2007.UI
 
             this.uiControls = UIControls;
         }       
+
+        /// <summary>
+        /// Puts one publish button into the Workplace menu and one onto the Workplace toolbar, each
+        /// with a tag of its own, and sets their state.
+        /// </summary>
+        public void Attach()
+        {
+            publishTopButton = (CommandBarButton)uiControls.GetRegularMenuControls().Add(MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+            publishTopButton.Tag = ControlUtil.CreateBtnTag("PublishTop");
+            publishTopButton.Caption = "&Publish to Workplace";
+            publishTopButton.Click += new _CommandBarButtonEvents_ClickEventHandler(publishButton_Click);
+
+            publishCmdButton = (CommandBarButton)uiControls.GetToolBarControls().Add(MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+            publishCmdButton.Tag = ControlUtil.CreateBtnTag("PublishCmd");
+            publishCmdButton.Caption = "Publish";
+            publishCmdButton.Click += new _CommandBarButtonEvents_ClickEventHandler(publishButton_Click);
+
+            Refresh();
+        }
+
+        public void Detach()
+        {
+            publishTopButton.Click -= new _CommandBarButtonEvents_ClickEventHandler(publishButton_Click);
+            publishTopButton.Delete(false);
+
+            publishCmdButton.Click -= new _CommandBarButtonEvents_ClickEventHandler(publishButton_Click);
+            publishCmdButton.Delete(false);
+        }
 
         private void publishButton_Click(Microsoft.Office.Core.CommandBarButton Ctrl, ref bool CancelDefault)
         {

@@ -12,5 +12,19 @@ namespace Workplace.Outlook_2007.Util
             : base(inspector)
         {
         }
+
+        protected override void AddEventListeners()
+        {
+            ((InspectorEvents_10_Event)Wrapped).Activate += new InspectorEvents_10_ActivateEventHandler(Wrapper_Activate);
+            ((InspectorEvents_10_Event)Wrapped).Deactivate += new InspectorEvents_10_DeactivateEventHandler(Wrapper_Deactivate);
+            ((InspectorEvents_10_Event)Wrapped).Close += new InspectorEvents_10_CloseEventHandler(Wrapper_Close);
+        }
+
+        protected override void RemoveEventListeners()
+        {
+            ((InspectorEvents_10_Event)Wrapped).Activate -= new InspectorEvents_10_ActivateEventHandler(Wrapper_Activate);
+            ((InspectorEvents_10_Event)Wrapped).Deactivate -= new InspectorEvents_10_DeactivateEventHandler(Wrapper_Deactivate);
+            ((InspectorEvents_10_Event)Wrapped).Close -= new InspectorEvents_10_CloseEventHandler(Wrapper_Close);
+        }
     }
 }
