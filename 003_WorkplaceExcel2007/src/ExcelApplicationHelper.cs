@@ -47,6 +47,13 @@ namespace Workplace.Excel_2007
             return workbook.Saved;
         }
 
+        public override void AttachListeners()
+        {
+            application.WorkbookOpen += new Excel.AppEvents_WorkbookOpenEventHandler(Application_WorkbookOpen);
+            application.WorkbookBeforeSave += new Excel.AppEvents_WorkbookBeforeSaveEventHandler(Application_WorkbookBeforeSave);
+            application.WorkbookBeforeClose += new Excel.AppEvents_WorkbookBeforeCloseEventHandler(Application_WorkbookBeforeClose);
+        }
+
         private void Application_WorkbookOpen(Excel.Workbook Wb)
         {
             DocumentOpen(Wb.FullName);

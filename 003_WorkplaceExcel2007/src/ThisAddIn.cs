@@ -64,6 +64,16 @@ namespace Workplace.Excel_2007
         }
 
         /// <summary>
+        /// Wires the three workbook handlers, which refresh the ribbon.
+        /// </summary>
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            Application.NewWorkbook += new Excel.AppEvents_NewWorkbookEventHandler(Application_NewWorkbook);
+            Application.WorkbookOpen += new Excel.AppEvents_WorkbookOpenEventHandler(Application_WorkbookOpen);
+            Application.WorkbookBeforeClose += new Excel.AppEvents_WorkbookBeforeCloseEventHandler(Application_WorkbookBeforeClose);
+        }
+
+        /// <summary>
         /// The helper is disposed before the log, so anything the helper logs while disposing can
         /// still be written. It is nulled so a second shutdown call does nothing.
         /// </summary>

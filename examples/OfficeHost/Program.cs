@@ -141,6 +141,8 @@ namespace OfficeHost
             startup.FinishInitialization();
             startup.InitializeDataBindings();
             Ribbon = ((IServiceProvider)AddIn).GetService(typeof(IRibbonExtensibility)) as IRibbonExtensibility;
+            // Office reads the ribbon of the window it opens at once (onLoad).
+            RibbonDocument();
         }
 
         protected void ShutdownVsto()
@@ -222,9 +224,22 @@ namespace OfficeHost
             foreach (XmlElement element in RibbonElements(RibbonDocument()))
             {
                 RibbonControl control = new RibbonControl(element.GetAttribute("id"));
-                if (element.HasAttribute("onAction") && (name == control.Id || name == RibbonText(element, "label", control)))
+                if (element.HasAttribute("onAction") && (name == control.Id || name == ("" + RibbonText(element, "label", control)).Replace("&", "")))
                 {
-                    Call(element.GetAttribute("onAction"), control);
+                    if (element.HasAttribute("getEnabled") && !(bool)Call(element.GetAttribute("getEnabled"), control))
+                    {
+                        Out.WriteLine("disabled: " + name);
+                        return;
+                    }
+                    // Office ignores an add-in's failing callback; the host only prints it.
+                    try
+                    {
+                        Call(element.GetAttribute("onAction"), control);
+                    }
+                    catch (Exception e)
+                    {
+                        Out.WriteLine("add-in error: " + e.Message);
+                    }
                     return;
                 }
             }
@@ -246,7 +261,15 @@ namespace OfficeHost
                 Out.WriteLine("disabled: " + name);
                 return;
             }
-            button.Execute();
+            // Office ignores an add-in's failing event handler; the host only prints it.
+            try
+            {
+                button.Execute();
+            }
+            catch (Exception e)
+            {
+                Out.WriteLine("add-in error: " + e.Message);
+            }
         }
 
         private static CommandBarButton FindButton(CommandBarControls controls, string name)

@@ -47,6 +47,7 @@ namespace Microsoft.Office.Core
         public CommandBars()
         {
             CommandBar menuBar = Add("Menu Bar", MsoBarPosition.msoBarTop, true, false);
+            menuBar.Visible = true;
             CommandBarControl help = menuBar.Controls.Add(MsoControlType.msoControlPopup, HELP_MENU_ID, Type.Missing, Type.Missing, false);
             help.Caption = "&Help";
             Add("Standard", MsoBarPosition.msoBarTop, false, false).Visible = true;

@@ -85,6 +85,12 @@ namespace Workplace.Base.Excel {
 		}
 
 		
+		public override void AttachListeners() {
+			app.WorkbookOpen += new AppEvents_WorkbookOpenEventHandler(DocumentOpened);
+			app.WorkbookBeforeSave += new AppEvents_WorkbookBeforeSaveEventHandler(DocumentBeforeSave);
+			app.WorkbookBeforeClose += new AppEvents_WorkbookBeforeCloseEventHandler(DocumentBeforeClose);
+		}
+
 		private void DocumentBeforeClose(Workbook doc, ref bool Cancel) {
 			// Event handlers read workbook properties through InDefaultLocale before handing plain
 			// values to the base class.

@@ -41,6 +41,13 @@ namespace Workplace.Base.PowerPoint
         }
 
         #region Interop EVENTS
+        public override void AttachListeners()
+        {
+            app.PresentationOpen += new EApplication_PresentationOpenEventHandler(PowerPointApplication_DocumentOpen);
+            app.PresentationBeforeSave += new EApplication_PresentationBeforeSaveEventHandler(PowerPointApplication_DocumentBeforeSave);
+            app.PresentationClose += new EApplication_PresentationCloseEventHandler(PowerPointApplication_DocumentBeforeClose);
+        }
+
         void PowerPointApplication_DocumentOpen(Microsoft.Office.Interop.PowerPoint.Presentation doc)
         {
             DocumentOpen(doc.FullName);

@@ -52,6 +52,16 @@ namespace Workplace.Base.Word {
 			}
 		}
 		
+		/// <summary>
+		/// Window activation resets the menus through the WordApplicationCallback.
+		/// </summary>
+		public override void AttachListeners() {
+			app.DocumentOpen += new ApplicationEvents4_DocumentOpenEventHandler(WordApplication_DocumentOpen);
+			app.DocumentBeforeSave += new ApplicationEvents4_DocumentBeforeSaveEventHandler(WordApplication_DocumentBeforeSave);
+			app.DocumentBeforeClose += new ApplicationEvents4_DocumentBeforeCloseEventHandler(WordApplication_DocumentBeforeClose);
+			app.WindowActivate += new ApplicationEvents4_WindowActivateEventHandler(WordApplication_WindowActivate);
+		}
+
 		private void WordApplication_DocumentBeforeClose(Document doc, ref bool Cancel) {
 			BeforeDocumentClose(doc.FullName);
 		}
