@@ -84,7 +84,7 @@ namespace Microsoft.Office.Core
 
         public CommandBar Add(object Name, object Position, object MenuBar, object Temporary)
         {
-            CommandBar bar = new CommandBar(this, (string)Name, Position is MsoBarPosition ? (MsoBarPosition)Position : MsoBarPosition.msoBarTop);
+            CommandBar bar = new CommandBar(this, (string)Name);
             bars.Add(bar);
             return bar;
         }
@@ -112,17 +112,14 @@ namespace Microsoft.Office.Core
     {
         private CommandBars parent;
 
-        public CommandBar(CommandBars parent, string name, MsoBarPosition position)
+        public CommandBar(CommandBars parent, string name)
         {
             this.parent = parent;
             Name = name;
-            Position = position;
             Controls = new CommandBarControls();
         }
 
         public string Name { get; private set; }
-
-        public MsoBarPosition Position { get; private set; }
 
         public bool Visible { get; set; }
 

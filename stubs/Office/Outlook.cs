@@ -648,8 +648,6 @@ namespace Microsoft.Office.Interop.Outlook
         {
             string path = (string)Source;
             Attachment attachment = new Attachment(Path.GetFileName(path), File.ReadAllBytes(path));
-            attachment.Position = Position is int ? (int)Position : 0;
-            attachment.DisplayName = DisplayName is string ? (string)DisplayName : attachment.FileName;
             attachments.Add(attachment);
             item.Saved = false;
             return attachment;
@@ -672,10 +670,6 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         public string FileName { get; private set; }
-
-        public string DisplayName { get; set; }
-
-        public int Position { get; internal set; }
 
         public int Size
         {
