@@ -22,8 +22,8 @@ namespace Workplace.Base
         protected ApplicationCallback callback;
 
         /// <summary>
-        /// Both pollers are built in the constructor. Observe and Remove throw until each poller's
-        /// thread has set its running flag.
+        /// Both pollers are built in the constructor. Observe and Remove throw until each poller has
+        /// been started.
         /// </summary>
         protected AbstractDocumentPoller closePoller;
         protected AbstractDocumentPoller savePoller;
@@ -92,8 +92,9 @@ namespace Workplace.Base
             override public bool IsFinished(string DocPath)
             {
                 // A document closed without being saved also counts as finished, so Handle still
-                // sends DocumentSaved for it.
-                return !helper.HasDocumentOpen(DocPath) || helper.IsDocumentSaved(DocPath);
+                // sends DocumentSaved for it. After Stop, a pending save counts as finished too, so
+                // the drain loop in Run can end.
+                return !helper.HasDocumentOpen(DocPath) || helper.IsDocumentSaved(DocPath) || !IsRunning();
             }
         }
 
@@ -301,11 +302,10 @@ namespace Workplace.Base
         /// </summary>
         public virtual void PerformDispose()
         {
-            // The close poller is stopped first. Any of its paths still pending in the save poller
-            // keep it looping until that save finishes, because IsFinished checks the save poller
-            // before IsRunning.
-            closePoller.Stop();
+            // The save poller is stopped first, so that it drains every pending save, including one
+            // that was cancelled, before the close poller, whose IsFinished waits on the save poller.
             savePoller.Stop();
+            closePoller.Stop();
         }
     }
 }

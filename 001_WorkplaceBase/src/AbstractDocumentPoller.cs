@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Workplace.Base.Util;
 
 namespace Workplace.Base
 {
@@ -31,9 +32,9 @@ namespace Workplace.Base
         private List<String> docPaths;
 
         /// <summary>
-        /// This is set to true only by the poll thread in Run, not by Start.
+        /// This is set to true by Start, before the poll thread runs, and read by both threads.
         /// </summary>
-        private bool running;
+        private volatile bool running;
 
         private Thread thread;
 
@@ -73,6 +74,7 @@ namespace Workplace.Base
         {
             thread = new Thread(Run);
             thread.Name = pollerName;
+            running = true;
             thread.Start();
         }
 
@@ -111,14 +113,16 @@ namespace Workplace.Base
         {
             if (!running)
             {
-                // This also throws just after Start, until the new thread has set running.
                 throw new InvalidOperationException();
             }
             // Duplicates are ignored, so an observed path gets a single Handle however often it is
             // observed.
-            if (!this.Contains(DocumentPath))
+            lock (docPaths)
             {
-                docPaths.Add(DocumentPath);
+                if (!this.Contains(DocumentPath))
+                {
+                    docPaths.Add(DocumentPath);
+                }
             }
         }
 
@@ -138,29 +142,42 @@ namespace Workplace.Base
             {
                 throw new InvalidOperationException();
             }
-            docPaths.Remove(DocumentPath);
+            lock (docPaths)
+            {
+                docPaths.Remove(DocumentPath);
+            }
         }
 
         /// <returns>true if the specified document is being observed, false otherwise.</returns>
         public bool Contains(String DocumentPath)
         {
-            return docPaths.Contains(DocumentPath);
+            lock (docPaths)
+            {
+                return docPaths.Contains(DocumentPath);
+            }
         }
 
         private void Run()
         {
-            running = true;
-
             // The loop keeps sweeping after Stop until every observed path has been handled.
             while (running || docPaths.Count > 0)
             {
-                // The loop walks backwards so that RemoveAt(i) does not shift entries not yet
-                // visited in this sweep.
+                // The loop walks backwards so that a removal does not shift entries not yet visited
+                // in this sweep. The list is locked only to read or remove an entry, since Remove
+                // and Observe may change it while IsFinished or Handle runs.
                 for (int i = docPaths.Count-1; i >= 0; i--)
                 {
-                    String path = docPaths[i];
-                    // An exception from IsFinished is swallowed, and the path is checked again on
-                    // the next sweep.
+                    String path;
+                    lock (docPaths)
+                    {
+                        if (i >= docPaths.Count)
+                        {
+                            continue;
+                        }
+                        path = docPaths[i];
+                    }
+                    // An exception from IsFinished is logged, and the path is checked again on the
+                    // next sweep while the poller runs; after Stop it is dropped, so the drain ends.
                     try
                     {
                         if (this.IsFinished(path))
@@ -173,12 +190,24 @@ namespace Workplace.Base
                             {
                                 // The path is removed even if Handle throws, so a failed Handle is
                                 // not retried.
-                                docPaths.RemoveAt(i);
+                                lock (docPaths)
+                                {
+                                    docPaths.Remove(path);
+                                }
                             }
                         }
                     }
-                    catch (Exception)
-                    {}
+                    catch (Exception e)
+                    {
+                        LogUtil.Error(e);
+                        if (!running)
+                        {
+                            lock (docPaths)
+                            {
+                                docPaths.Remove(path);
+                            }
+                        }
+                    }
                 }
                 Thread.Sleep(POLL_INTERVAL);
             }

@@ -21,6 +21,7 @@ namespace Workplace.Base
             private const String PROPERTIES_FILE_NAME = ".lockproperties";
             private const String HOST_PROPERTY = "web.remote.host";
             private const String PORT_PROPERTY = "web.remote.port";
+            private const int TEST_TIMEOUT = 10 * 1000; // 10 seconds
 
             /// <summary>
             /// Returns null without any dialog when the assistant cannot be reached.
@@ -47,17 +48,19 @@ namespace Workplace.Base
                     AssistantHelperService service = new AssistantUtil.AssistantHelperServiceProxy();
                     service.Url = "http://" + websiteHost + ":" + websitePort + "/services/WorkplaceAssistant?wsdl";
 
-                    // Ignore timeout
-                    service.Timeout = -1;
+                    // The probe may take at most TEST_TIMEOUT, so an unresponsive service
+                    // counts as unavailable.
+                    service.Timeout = TEST_TIMEOUT;
 
                     // test() is the reachability probe, and any exception from it yields null.
-                    // With the timeout set to -1, an unresponsive service blocks the caller
-                    // indefinitely.
                     try
                     {
                         // Try a test message, which will fail if the Workplace Assistant
                         // is not running.
                         service.test();
+
+                        // Ignore timeout for the calls that follow, which may wait on the user.
+                        service.Timeout = -1;
 
                         // Return the proxy
                         return service;

@@ -18,12 +18,19 @@ namespace DocumentTests
         {
             public volatile bool Finished;
             public readonly List<string> Handled = new List<string>();
+            // The path "slow" is finished once Release is set; Checking tells that its check began.
+            public readonly ManualResetEventSlim Checking = new ManualResetEventSlim(), Release = new ManualResetEventSlim();
 
             public Poller() : base("test")
             {
             }
 
-            public override bool IsFinished(string path) => Finished;
+            public override bool IsFinished(string path)
+            {
+                if (path != "slow") return Finished;
+                Checking.Set();
+                return Release.Wait(-1);
+            }
 
             public override void Handle(string path)
             {
@@ -48,6 +55,32 @@ namespace DocumentTests
             Assert.True(stop.Join(2000));
             Assert.Equal(new[] { "b" }, poller.Handled);
             Assert.Throws<InvalidOperationException>(() => poller.Observe("c"));
+        }
+
+        [Fact]
+        public void APollerTakesPathsRightAfterStartAndKeepsItsListRightWhileOneIsRemovedDuringASweep()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Poller started = new Poller { Finished = true };
+                started.Start();
+                started.Observe("a");
+                Thread stop = new Thread(started.Stop);
+                stop.Start();
+                Assert.True(stop.Join(3000));
+            }
+
+            Poller poller = new Poller();
+            poller.Start();
+            poller.Observe("a");
+            poller.Observe("slow");
+            Assert.True(poller.Checking.Wait(3000));
+            poller.Remove("a");
+            poller.Release.Set();
+            Thread.Sleep(1200);
+            Assert.Equal(new[] { "slow" }, poller.Handled);
+            Assert.False(poller.Contains("slow"));
+            poller.Stop();
         }
 
         // An application helper over documents in memory (path: saved); IsDocumentSaved waits while
@@ -97,11 +130,15 @@ namespace DocumentTests
                 helper.BeforeSave(path, false, false);
                 Assert.True(helper.Saving(path) && helper.Closing(path));
 
+                // A save that was cancelled leaves its document open and unsaved.
+                string cancelled = Path.Combine(AssistantStandIn.AssistantDir, "ws", "c.xls");
+                helper.Documents[cancelled] = false;
+                helper.BeforeSave(cancelled, false, false);
                 helper.Documents[path] = true;
                 Thread dispose = new Thread(helper.PerformDispose);
                 dispose.Start();
                 Assert.True(dispose.Join(3000));
-                Assert.False(helper.Saving(path) || helper.Closing(path));
+                Assert.False(helper.Saving(path) || helper.Closing(path) || helper.Saving(cancelled) || helper.Closing(cancelled));
             }
         }
 

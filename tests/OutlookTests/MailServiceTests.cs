@@ -1,4 +1,7 @@
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Workplace.Base.MailService;
 using Workplace.Base.Util;
 using Xunit;
@@ -23,6 +26,33 @@ namespace OutlookTests
             }
             Assert.Null(AssistantWsUtil.GetAssistantService());
             Assert.False(AssistantWsUtil.IsOnline());
+        }
+
+        [Fact]
+        public void ThePollerStopsRightAfterStartAndWhileTheAssistantDoesNotAnswer()
+        {
+            string lockProperties = Path.Combine(AssistantStandIn.AssistantDir, ".lockproperties");
+            File.Delete(lockProperties);
+            for (int i = 0; i < 10; i++)
+            {
+                AssistantPoller poller = new AssistantPoller();
+                Thread startAndStop = new Thread(() => { poller.Start(); poller.Stop(); }) { IsBackground = true };
+                startAndStop.Start();
+                Assert.True(startAndStop.Join(8000));
+            }
+
+            // An assistant that takes the connection and never answers counts as offline.
+            TcpListener hung = new TcpListener(IPAddress.Loopback, 0);
+            hung.Start();
+            File.WriteAllText(lockProperties, "web.remote.host=127.0.0.1\nweb.remote.port=" + ((IPEndPoint)hung.LocalEndpoint).Port + "\n");
+            bool online = true;
+            Thread poll = new Thread(() => online = AssistantWsUtil.IsOnline()) { IsBackground = true };
+            poll.Start();
+            Assert.True(poll.Join(20000));
+            Assert.False(online);
+            Assert.True(hung.Pending());
+            hung.Stop();
+            File.Delete(lockProperties);
         }
 
         [Fact]

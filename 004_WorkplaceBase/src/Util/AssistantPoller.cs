@@ -15,7 +15,7 @@ namespace Workplace.Base.Util
 		public delegate void StatusChangedDelegate(bool newState);
 
 		private Thread thread;
-		private bool running;
+		private volatile bool running;
 		/// <summary>
 		/// Starts as offline, so the first poll that finds the helper online raises a change.
 		/// </summary>
@@ -43,6 +43,8 @@ namespace Workplace.Base.Util
 			{
 				LogUtil.Debug("Start AssistantPoller");
 			}
+			// Set before the thread runs, so a Stop right after Start is not undone by Run.
+			running = true;
 			thread.Start();
 		}
 		
@@ -62,12 +64,10 @@ namespace Workplace.Base.Util
 		
 		private void Run()
 		{
-			running = true;
-			
 			while(running)
 			{
-				// This call blocks on web requests with no timeout, so Stop can wait as long as a
-				// request takes.
+				// Each service test is bounded by AssistantWsUtil's test timeout, so Stop waits at
+				// most that long for a request.
 				bool current = AssistantWsUtil.IsOnline();
 				
 				if(current != prevState)

@@ -23,6 +23,8 @@ namespace Workplace.Base.Util
 		private const string CORE_WS_PATH = "services";
 		private const string DYNAMIC_WS_PATH = "osgi/axis/services";
 		
+		private const int TEST_TIMEOUT = 10 * 1000; // 10 seconds
+
 		private const string MAIL_BUNDLE_NAME = "com.ralrerio.workplace.mail.plugin-assistant";
 
 		public static bool IsOnline()
@@ -129,14 +131,17 @@ namespace Workplace.Base.Util
 				// The URL is rebuilt on every call; a missing file or key leaves the proxy
 				// untouched and returns false.
 				service.Url = url;
-				// -1 means no timeout, so a hung helper blocks the caller.
-				service.Timeout = -1;
+				// The test may take at most TEST_TIMEOUT, so a hung helper counts as unavailable.
+				service.Timeout = TEST_TIMEOUT;
 				
 				try
 				{
 					// The service counts as usable only when test returns true; an exception
 					// counts as unavailable and is logged only in debug mode.
-					return testDelegate();
+					bool ok = testDelegate();
+					// -1 means no timeout: later calls may wait for the user's answer in a dialog.
+					service.Timeout = -1;
+					return ok;
 				}
 				catch(Exception e)
 				{
