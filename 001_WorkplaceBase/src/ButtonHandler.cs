@@ -94,7 +94,18 @@ namespace Workplace.Base {
                 LogUtil.Debug("Saved to " + currentDoc);
                 LogUtil.Debug("Publishing...");
             }
-            String publishedPath = remoteService.publishWorkplaceFile(currentDoc, remotePublish.identifier);
+            String publishedPath;
+            try {
+                publishedPath = remoteService.publishWorkplaceFile(currentDoc, remotePublish.identifier);
+            } catch (Exception) {
+                // A temporary copy that was not published is closed and deleted before the error
+                // goes on.
+                if (copyToTemp) {
+                    helper.Close(currentDoc);
+                    File.Delete(currentDoc);
+                }
+                throw;
+            }
             if (LogUtil.IsDebugEnabled()) {
                 LogUtil.Debug("Published to " + publishedPath);
             }

@@ -6,7 +6,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public enum PpSaveAsFileType { ppSaveAsDefault = 11 }
+    public enum PpSaveAsFileType { ppSaveAsTemplate = 5, ppSaveAsDefault = 11 }
 
     public delegate void EApplication_PresentationOpenEventHandler(Presentation Pres);
 

@@ -5,8 +5,8 @@ using System.IO;
 namespace Workplace.Base.Util
 {
 	/// <summary>
-	/// Reads a key=value file once at construction. A key that repeats, or a missing file, throws
-	/// from the constructor.
+	/// Reads a key=value file once at construction. A key that repeats keeps its last value; a
+	/// missing file throws from the constructor.
 	/// </summary>
 	class PropertyHelper {
 
@@ -24,10 +24,10 @@ namespace Workplace.Base.Util
                     // Ignore comments, which start with #
                     if (!line.StartsWith ("#") && line.IndexOf ('=') != -1) {
                         // Parse properties in key=value format
-                        String[] @as = line.Split('=');
-                        // Split cuts at every '=', so "a=b=c" keeps only "b" as the value. A line
+                        String[] @as = line.Split(new Char[] { '=' }, 2);
+                        // Only the first '=' splits, so "a=b=c" keeps "b=c" as the value. A line
                         // of just "=" adds an empty key.
-                        properties.Add(@as[0], @as[1]);
+                        properties[@as[0]] = @as[1];
 					}
 				}
 			} finally {

@@ -219,11 +219,11 @@ namespace Workplace.Base.Util {
         /// <param name="e">the SoapException</param>
         /// <remarks>You can customize the message with the key 'soap_error_detail_text' or 'soap_error_general_text' in PluginResources.resx. '{0}' will be replaced with the exception's detail, '{1}' will be replaced with the exception's message.</remarks>
         public static void ShowLocalizedError(SoapException e) {
-            // Detail fills {0} and the exception fills {1} in the detail text.
+            // The detail's text fills {0} and the exception fills {1} in the detail text.
             if (e.Detail == null) {
                 ShowLocalizedError ("soap_error_general_text", e);
             } else {
-                ShowLocalizedError ("soap_error_detail_text", e.Detail, e);
+                ShowLocalizedError ("soap_error_detail_text", e.Detail.InnerText, e);
             }
         }
 

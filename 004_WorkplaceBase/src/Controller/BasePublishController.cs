@@ -54,68 +54,76 @@ namespace Workplace.Base.Controller
 			string[] filePaths = new string[subjects.Length];
 			string[] fileNames = new string[subjects.Length];
 			
-			for(int i=0; i<subjects.Length; i++)
+			try
 			{
-				string tempFile = System.IO.Path.GetTempFileName();
-				// Only the unique name is kept; the file is deleted so that the ".msg" path can be
-				// created fresh.
-				System.IO.File.Delete(tempFile);	// get rid of .tmp thingie
-				string tempPath = tempFile + ".msg";
-				fileNames[i] = tempPath;
-				string subject = subjects[i];
-				// The subject becomes the published file name, so items with the same subject
-				// share one name.
-				filePaths[i] = subject + ".msg";
+				for(int i=0; i<subjects.Length; i++)
+				{
+					string tempFile = System.IO.Path.GetTempFileName();
+					// Only the unique name is kept; the file is deleted so that the ".msg" path can be
+					// created fresh.
+					System.IO.File.Delete(tempFile);	// get rid of .tmp thingie
+					string tempPath = tempFile + ".msg";
+					fileNames[i] = tempPath;
+					string subject = subjects[i];
+					// The subject becomes the published file name, so items with the same subject
+					// share one name.
+					filePaths[i] = subject + ".msg";
 				
-				if(LogUtil.IsDebugEnabled())
-				{
-					LogUtil.Debug("Temporarily saving message [" + subject + "] to " + tempPath);
+					if(LogUtil.IsDebugEnabled())
+					{
+						LogUtil.Debug("Temporarily saving message [" + subject + "] to " + tempPath);
+					}
+
+					Items[i].SaveAs(tempPath);
 				}
 
-				Items[i].SaveAs(tempPath);
-			}
-
-			// The publish call takes workspace names first and local temp paths second.
-			PublishResult result = PublishUtil.Publish(filePaths, fileNames, id);
+				// The publish call takes workspace names first and local temp paths second.
+				PublishResult result = PublishUtil.Publish(filePaths, fileNames, id);
 			
-			if(result.failure)
-			{
-				LogUtil.Warn("Publish operation (partially) failed");
-			}
-			
-			
-			// skipped is assumed to follow the order of Items; entries past the item count would
-			// throw.
-			for(int i=0; i<result.skipped.Length; i++)
-			{
-				if(LogUtil.IsDebugEnabled())
+				if(result.failure)
 				{
-					if(result.skipped[i])
-					{
-						LogUtil.Debug("Message [" + subjects[i] + "] not published");
-					}
-					else
-					{
-						LogUtil.Debug("Message [" + subjects[i] + "] succesfully published to workspace " + result.workspaceName);
-					}
+					LogUtil.Warn("Publish operation (partially) failed");
 				}
+			
+			
+				// skipped is assumed to follow the order of Items; entries past the item count would
+				// throw.
+				for(int i=0; i<result.skipped.Length; i++)
+				{
+					if(LogUtil.IsDebugEnabled())
+					{
+						if(result.skipped[i])
+						{
+							LogUtil.Debug("Message [" + subjects[i] + "] not published");
+						}
+						else
+						{
+							LogUtil.Debug("Message [" + subjects[i] + "] succesfully published to workspace " + result.workspaceName);
+						}
+					}
 				
-				if(!result.skipped[i])
-				{
-					MailItemWrapper<MailType> item = Items[i];
-					// Only items that were not skipped get the stamp, and each is saved straight
-					// away.
-					item.SetDateTimeProperty(PUBLISH_DATE_TIME_PROPERTY_NAME, DateTime.Now);
-					item.SetStringProperty(PUBLISH_WORKSPACE_PROPERTY_NAME, result.workspaceName);
-					item.Save();
+					if(!result.skipped[i])
+					{
+						MailItemWrapper<MailType> item = Items[i];
+						// Only items that were not skipped get the stamp, and each is saved straight
+						// away.
+						item.SetDateTimeProperty(PUBLISH_DATE_TIME_PROPERTY_NAME, DateTime.Now);
+						item.SetStringProperty(PUBLISH_WORKSPACE_PROPERTY_NAME, result.workspaceName);
+						item.Save();
+					}
 				}
 			}
-
-			// Temp files are removed only when no earlier step threw; an exception leaves them on
-			// disk.
-			foreach(string filename in fileNames)
+			finally
 			{
-				System.IO.File.Delete(filename);
+				// Temp files are removed even when an earlier step threw; a name not yet given was
+				// never written.
+				foreach(string filename in fileNames)
+				{
+					if(filename != null)
+					{
+						System.IO.File.Delete(filename);
+					}
+				}
 			}
 		}
 		

@@ -30,10 +30,10 @@ namespace Workplace.Base.Util
 				{
 					if (!line.StartsWith("#") && line.IndexOf('=') != -1)
 					{
-						// Only the text before the first and second '=' is kept, so "a=b=c" stores
-						// "b". A repeated key throws from Add.
-						string[] parts = line.Split( new Char[] { '=' } );
-						properties.Add(parts[0], parts[1]);	
+						// Only the first '=' splits, so "a=b=c" stores "b=c". A repeated key keeps
+						// its last value.
+						string[] parts = line.Split( new Char[] { '=' }, 2 );
+						properties[parts[0]] = parts[1];	
 					}
 				}
 			}

@@ -81,10 +81,10 @@ namespace Workplace.Outlook_2003.UI
                 {
                     item.Save();
                 }
-                // Cleared only after removal; if the item's flag text is already empty, the note
-                // stays pending.
-                flagRequest = null;
             }
+            // Cleared even when the item's flag text is already empty, so a later Closed, after
+            // Detach released the item, finds nothing pending.
+            flagRequest = null;
         }
 	}
 }

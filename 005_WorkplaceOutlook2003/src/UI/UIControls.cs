@@ -60,7 +60,7 @@ namespace Workplace.Outlook_2003.UI
 				{
 					// Defaults to the end of the menu bar; if the Help menu is found, the
 					// Workplace menu goes before it.
-					int workplaceIndex = currCmdBar.Controls.Count;
+					int workplaceIndex = currCmdBar.Controls.Count + 1;
 
 					foreach (CommandBarControl currControl in currCmdBar.Controls)
 					{

@@ -134,7 +134,8 @@ namespace Workplace.Base.PowerPoint
             // For example a temp name ending in tmp5.tmp plus "Deck.ppt" gives a path ending in
             // tmp5.tmpDeck.ppt.
             string resultName = tempName + FileName;
-            PpSaveAsFileType newFileType = PpSaveAsFileType.ppSaveAsDefault;
+            // A template name is saved as a template, anything else in the default format.
+            PpSaveAsFileType newFileType = "pot".Equals(fileType) ? PpSaveAsFileType.ppSaveAsTemplate : PpSaveAsFileType.ppSaveAsDefault;
             // The final msoTrue embeds TrueType fonts in the copy.
             app.ActivePresentation.SaveAs(resultName, newFileType, Microsoft.Office.Core.MsoTriState.msoTrue);
             File.Delete(tempName);

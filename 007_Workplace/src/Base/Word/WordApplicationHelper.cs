@@ -91,7 +91,7 @@ namespace Workplace.Base.Word {
 			object isVisible = true;
 			// Opens read-write and visible; every other argument is left as Missing so Word
 			// applies its defaults.
-			Document doc = app.Documents.Open(ref wordPath, ref optional, ref readOnly, ref isVisible, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional);
+			Document doc = app.Documents.Open(ref wordPath, ref optional, ref readOnly, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional, ref optional, ref isVisible, ref optional, ref optional, ref optional);
 			doc.Activate();
 		}
 		
