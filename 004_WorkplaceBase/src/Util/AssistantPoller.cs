@@ -68,7 +68,20 @@ namespace Workplace.Base.Util
 			{
 				// Each service test is bounded by AssistantWsUtil's test timeout, so Stop waits at
 				// most that long for a request.
-				bool current = AssistantWsUtil.IsOnline();
+				bool current = prevState;
+				try
+				{
+					current = AssistantWsUtil.IsOnline();
+				}
+				catch(Exception e)
+				{
+					// A poll that fails, or that Stop interrupts in a web call, leaves the state
+					// as it was.
+					if(LogUtil.IsDebugEnabled())
+					{
+						LogUtil.Debug("Exception during online check: " + e.ToString());
+					}
+				}
 				
 				if(current != prevState)
 				{
