@@ -66,8 +66,8 @@ namespace Workplace.Base.Util
 		{
 			while(running)
 			{
-				// Each service test is bounded by AssistantWsUtil's test timeout, so Stop waits at
-				// most that long for a request.
+				// Each service test is bounded by AssistantWsUtil's test timeout, so a helper that
+				// never answers counts as offline.
 				bool current = prevState;
 				try
 				{
