@@ -99,8 +99,8 @@ namespace Workplace.Base
                 String desktopPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
                 // The parent of the desktop folder, so a desktop under a user's profile gives the
                 // profile directory.
-                String myDocumentsPath = new DirectoryInfo(desktopPath).Parent.FullName;
-                String assistantPath = Path.Combine(myDocumentsPath, ASSISTANT_DIRECTORY_NAME);
+                String desktopParentPath = new DirectoryInfo(desktopPath).Parent.FullName;
+                String assistantPath = Path.Combine(desktopParentPath, ASSISTANT_DIRECTORY_NAME);
                 if (Directory.Exists(assistantPath))
                 {
                     return assistantPath;

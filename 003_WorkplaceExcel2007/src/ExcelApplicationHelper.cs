@@ -124,11 +124,11 @@ namespace Workplace.Excel_2007
             // GetTempFileName creates a real empty file. Its path is used as a prefix, so FileName
             // is appended to it. For "C:\T\tmp1.tmp" and "a.xlsx" the result is
             // "C:\T\tmp1.tmpa.xlsx". The placeholder file is deleted after the save.
-            string tmpFolder = Path.GetTempFileName();
+            string tmpFile = Path.GetTempFileName();
             // Substring(1) removes the leading dot, so ".xlsx" becomes "xlsx". A FileName without
             // an extension makes Substring throw.
             string extension = Path.GetExtension(FileName).Substring(1);
-            String tmpFileName = tmpFolder + FileName;
+            String tmpFileName = tmpFile + FileName;
 
             object fileName = tmpFileName;
             object missing = System.Reflection.Missing.Value;
@@ -152,7 +152,7 @@ namespace Workplace.Excel_2007
             application.ActiveWorkbook.SaveAs(fileName, format,
                 missing, missing, missing, missing, Excel.XlSaveAsAccessMode.xlNoChange,
                 missing, false, missing, missing, missing);
-            File.Delete(tmpFolder);
+            File.Delete(tmpFile);
             return tmpFileName;
         }
 

@@ -36,9 +36,9 @@ namespace Workplace.Base.Util {
         }
 
         private static void Init() {
-            String tmpDir = AssistantUtil.GetAssistantDirectory();
+            String assistantDir = AssistantUtil.GetAssistantDirectory();
             // Old logs are pruned before picking a name, so freed low numbers are reused.
-            RemoveOldLogs(tmpDir);
+            RemoveOldLogs(assistantDir);
 
             // Takes the first unused number: with ms-office-0.log and ms-office-1.log present,
             // this instance writes ms-office-2.log.
@@ -46,7 +46,7 @@ namespace Workplace.Base.Util {
             String path;
             do {
                 i ++;
-                path = Path.Combine(tmpDir, BASE_LOG_NAME + i + ".log");
+                path = Path.Combine(assistantDir, BASE_LOG_NAME + i + ".log");
             } while(File.Exists(path));
 
             writer = new StreamWriter (new FileStream (path, FileMode.Create, FileAccess.Write));
@@ -55,14 +55,14 @@ namespace Workplace.Base.Util {
 
             // Checked only once here; creating the flag file later has no effect until the add-in
             // restarts.
-            debugEnabled = File.Exists (Path.Combine(tmpDir, "ms-office-debug"));
-            tailEnabled = File.Exists (Path.Combine(tmpDir, TAIL_EXECUTABLE));
+            debugEnabled = File.Exists (Path.Combine(assistantDir, "ms-office-debug"));
+            tailEnabled = File.Exists (Path.Combine(assistantDir, TAIL_EXECUTABLE));
 
             Info ("Log initialized");
 
             if (tailEnabled) {
                 p = new Process();
-                p.StartInfo.FileName = Path.Combine(tmpDir, TAIL_EXECUTABLE);
+                p.StartInfo.FileName = Path.Combine(assistantDir, TAIL_EXECUTABLE);
                 // The path is quoted so a log directory containing spaces stays one argument.
                 p.StartInfo.Arguments = "-f \"" + path + "\"";
                 p.Start();
@@ -185,8 +185,8 @@ namespace Workplace.Base.Util {
         /// <param name="messageKey">text key from PluginResources.resx</param>
         /// <param name="captionKey">title key from PluginResources.resx</param>
         public static void ShowLocalizedError(String messageKey, String captionKey) {
-            ResourceSet reset = I18nUtil.GetResourceSet();
-            ShowError (reset.GetString (messageKey), reset.GetString (captionKey));
+            ResourceSet resources = I18nUtil.GetResourceSet();
+            ShowError (resources.GetString (messageKey), resources.GetString (captionKey));
         }
 
         /// <summary>
@@ -197,9 +197,9 @@ namespace Workplace.Base.Util {
         public static void ShowLocalizedError(String messageKey, params Object[] args) {
             // With no args, this overload and the two-string one are chosen by type; passing two
             // strings calls the caption overload, not this one.
-            ResourceSet reset = I18nUtil.GetResourceSet ();
-            String text = reset.GetString (messageKey);
-            ShowError (String.Format(text, args), reset.GetString ("error_dialog_caption"));
+            ResourceSet resources = I18nUtil.GetResourceSet ();
+            String text = resources.GetString (messageKey);
+            ShowError (String.Format(text, args), resources.GetString ("error_dialog_caption"));
         }
 
         /// <summary>

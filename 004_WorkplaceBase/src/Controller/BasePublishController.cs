@@ -63,11 +63,11 @@ namespace Workplace.Base.Controller
 					// created fresh.
 					System.IO.File.Delete(tempFile);	// get rid of .tmp thingie
 					string tempPath = tempFile + ".msg";
-					fileNames[i] = tempPath;
+					filePaths[i] = tempPath;
 					string subject = subjects[i];
 					// The subject becomes the published file name, so items with the same subject
 					// share one name.
-					filePaths[i] = subject + ".msg";
+					fileNames[i] = subject + ".msg";
 				
 					if(LogUtil.IsDebugEnabled())
 					{
@@ -78,7 +78,7 @@ namespace Workplace.Base.Controller
 				}
 
 				// The publish call takes workspace names first and local temp paths second.
-				PublishResult result = PublishUtil.Publish(filePaths, fileNames, id);
+				PublishResult result = PublishUtil.Publish(fileNames, filePaths, id);
 			
 				if(result.failure)
 				{
@@ -115,13 +115,13 @@ namespace Workplace.Base.Controller
 			}
 			finally
 			{
-				// Temp files are removed even when an earlier step threw; a name not yet given was
+				// Temp files are removed even when an earlier step threw; a path not yet given was
 				// never written.
-				foreach(string filename in fileNames)
+				foreach(string filePath in filePaths)
 				{
-					if(filename != null)
+					if(filePath != null)
 					{
-						System.IO.File.Delete(filename);
+						System.IO.File.Delete(filePath);
 					}
 				}
 			}

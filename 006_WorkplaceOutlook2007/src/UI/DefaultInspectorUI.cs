@@ -35,13 +35,13 @@ namespace Workplace.Outlook_2007.UI
                 // Saved is true when no changes are pending. Only then is the item saved again, so
                 // the note leaves it unchanged, and pending user edits are never saved along with
                 // it.
-                bool itemDirty = item.Wrapped.Saved;
+                bool isSaved = item.Wrapped.Saved;
 
                 flagRequest = FlagUtil.CreateFlag(published, workspace, item.Wrapped.FlagRequest);
 
                 item.Wrapped.FlagRequest = item.Wrapped.FlagRequest + flagRequest;
 
-                if (itemDirty)
+                if (isSaved)
                     item.Save();
 
                 // Whichever comes first, item close or Detach, removes the note. The second call
@@ -80,13 +80,13 @@ namespace Workplace.Outlook_2007.UI
 
             if (!String.IsNullOrEmpty(flagRequest) && !string.IsNullOrEmpty(item.Wrapped.FlagRequest))
             {
-                bool itemDirty = item.Wrapped.Saved;
+                bool isSaved = item.Wrapped.Saved;
 
                 // Replace removes every occurrence of the exact note text and leaves any other
                 // flag text in place.
                 item.Wrapped.FlagRequest = item.Wrapped.FlagRequest.Replace(flagRequest, "");
 
-                if (itemDirty)
+                if (isSaved)
                     item.Save();
             }
 
