@@ -26,9 +26,9 @@ namespace Workplace.Excel_2007
         /// </summary>
         private Excel.Workbook GetDocument(String Path)
         {
-            foreach (Excel.Workbook o in application.Workbooks)
+            foreach (Excel.Workbook workbook in application.Workbooks)
             {
-                if (o.FullName.Equals(Path)) return o;
+                if (workbook.FullName.Equals(Path)) return workbook;
             }
             return null;
         }

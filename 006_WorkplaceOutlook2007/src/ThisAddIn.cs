@@ -63,7 +63,7 @@ namespace Workplace.Outlook_2007
         #region Events for root objects
 
         /// <summary>
-        /// Wiring waits for the first activation. The captured ExpUI ensures a window that is
+        /// Wiring waits for the first activation. The captured explorerUI ensures a window that is
         /// activated repeatedly is wired only once.
         /// </summary>
         private void explorers_NewExplorer(Outlook.Explorer Explorer)
@@ -71,11 +71,11 @@ namespace Workplace.Outlook_2007
             if (ExplorerUI.Accepts(Explorer))
             {
                 ExplorerWrapper wrapper = WrapExplorer(Explorer);
-                ExplorerUI ExpUI = null;
+                ExplorerUI explorerUI = null;
                 wrapper.Activated += delegate
                 {
-                    if (ExpUI == null)
-                        ExpUI = wireExplorerUI(wrapper);
+                    if (explorerUI == null)
+                        explorerUI = wireExplorerUI(wrapper);
                 };
             }
         }
@@ -158,36 +158,36 @@ namespace Workplace.Outlook_2007
 
         private ExplorerWrapper WrapExplorer(Outlook.Explorer explorer)
         {
-            ExplorerWrapper wExp = new ExplorerWrapper(explorer);
+            ExplorerWrapper wrappedExplorer = new ExplorerWrapper(explorer);
 
             // The key is captured here, so the close handler removes exactly the entry added
             // below. An equal Id overwrites the earlier entry rather than adding a second one.
-            Guid key = wExp.Id;
+            Guid key = wrappedExplorer.Id;
 
-            wExp.Closed += delegate
+            wrappedExplorer.Closed += delegate
             {
                 wrappedExplorers.Remove(key);
             };
 
-            wrappedExplorers[key] = wExp;
+            wrappedExplorers[key] = wrappedExplorer;
 
-            return wExp;
+            return wrappedExplorer;
         }
 
         private InspectorWrapper WrapInspector(Outlook.Inspector inspector)
         {
-            InspectorWrapper wInsp = new InspectorWrapper(inspector);
+            InspectorWrapper wrappedInspector = new InspectorWrapper(inspector);
 
-            Guid key = wInsp.Id;
+            Guid key = wrappedInspector.Id;
 
-            wInsp.Closed += delegate
+            wrappedInspector.Closed += delegate
             {
                 wrappedInspectors.Remove(key);
             };
 
-            wrappedInspectors[key] = wInsp;
+            wrappedInspectors[key] = wrappedInspector;
 
-            return wInsp;
+            return wrappedInspector;
         }
 
         /// <summary>

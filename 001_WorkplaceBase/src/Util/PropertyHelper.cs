@@ -24,10 +24,10 @@ namespace Workplace.Base.Util
                     // Ignore comments, which start with #
                     if (!line.StartsWith ("#") && line.IndexOf ('=') != -1) {
                         // Parse properties in key=value format
-                        String[] @as = line.Split(new Char[] { '=' }, 2);
+                        String[] parts = line.Split(new Char[] { '=' }, 2);
                         // Only the first '=' splits, so "a=b=c" keeps "b=c" as the value. A line
                         // of just "=" adds an empty key.
-                        properties[@as[0]] = @as[1];
+                        properties[parts[0]] = parts[1];
 					}
 				}
 			} finally {

@@ -14,9 +14,9 @@ namespace Workplace.Base.Controller
 		public void Attach(MailItemWrapper<MailType> Item)
 		{
 			// Null means the download was cancelled or failed; nothing is attached then.
-			DownloadResult r = AttachUtil.DownloadFilesToAttach();
+			DownloadResult result = AttachUtil.DownloadFilesToAttach();
 			
-			if(r == null)
+			if(result == null)
 			{
 				if(LogUtil.IsDebugEnabled())
 				{
@@ -25,10 +25,10 @@ namespace Workplace.Base.Controller
 				return;
 			}
 			
-			for(int i=0; i<r.fileNames.Length; i++)
+			for(int i=0; i<result.fileNames.Length; i++)
 			{
-				string fileName = r.fileNames[i];
-				string origPath = r.filePaths[i];
+				string fileName = result.fileNames[i];
+				string origPath = result.filePaths[i];
 				// The file is renamed to its workspace name in the same folder so the attachment
 				// carries that name.
 				string newPath = Path.Combine(Path.GetDirectoryName(origPath), fileName);

@@ -73,17 +73,17 @@ namespace Workplace.Base.Util
 			
 			TimeSpan ts;
 			
-			foreach(string custFile in oldfiles)
+			foreach(string oldFile in oldfiles)
 			{
 				// Age is measured from last access time, not creation; files last accessed more
 				// than 24 hours ago are removed.
-				ts = DateTime.Now - File.GetLastAccessTime(custFile);
+				ts = DateTime.Now - File.GetLastAccessTime(oldFile);
 				
 				if(ts.TotalHours > 24)
 				{
 					try
 					{
-						File.Delete(custFile);
+						File.Delete(oldFile);
 					}
 					catch(Exception) {}
 				}
