@@ -130,7 +130,6 @@ namespace Workplace.Excel_2007
             string extension = Path.GetExtension(FileName).Substring(1);
             String tmpFileName = tmpFile + FileName;
 
-            object fileName = tmpFileName;
             object missing = System.Reflection.Missing.Value;
             Object format = null;
             // The comparison is case-sensitive. An extension outside this list leaves format null,
@@ -149,7 +148,7 @@ namespace Workplace.Excel_2007
                 format = Excel.XlFileFormat.xlTemplate;
             // After SaveAs, the active workbook is bound to the temporary path instead of its
             // earlier location.
-            application.ActiveWorkbook.SaveAs(fileName, format,
+            application.ActiveWorkbook.SaveAs(tmpFileName, format,
                 missing, missing, missing, missing, Excel.XlSaveAsAccessMode.xlNoChange,
                 missing, false, missing, missing, missing);
             File.Delete(tmpFile);

@@ -220,7 +220,7 @@ namespace Workplace.Outlook_2003
             ExplorerWrapper wrappedExplorer = new ExplorerWrapper(explorer);
             Guid id = wrappedExplorer.Id;
 
-            (wrappedExplorer).Closed += delegate() { wrappedExplorers.Remove(id); };
+            wrappedExplorer.Closed += delegate() { wrappedExplorers.Remove(id); };
             // Keeping the wrapper in the map holds a reference to it until the window closes and
             // removes its entry.
             wrappedExplorers[id] = wrappedExplorer;

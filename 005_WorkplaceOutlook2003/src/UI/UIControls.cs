@@ -91,7 +91,7 @@ namespace Workplace.Outlook_2003.UI
 
 						// The last argument false adds the control as non-temporary; the tag is
 						// set so later calls can find it again.
-						wpMenuBar = (CommandBarPopup)currCmdBar.Controls.Add(MsoControlType.msoControlPopup, Type.Missing, Type.Missing, (object)workplaceIndex, false);
+						wpMenuBar = (CommandBarPopup)currCmdBar.Controls.Add(MsoControlType.msoControlPopup, Type.Missing, Type.Missing, workplaceIndex, false);
 						wpMenuBar.Tag = WP_MENU_BAR_TAG;
 						wpMenuBar.Caption = "&Workplace";
 					}

@@ -71,7 +71,7 @@ namespace Workplace.Outlook_2007.Controller
         public override void SetStringProperty(string Name, string Value)
         {
             // Retrieve property (create it if needed) - always string type
-            UserProperty property = Wrapped.UserProperties.Add(Name, OlUserPropertyType.olText, false, Type.Missing); ;
+            UserProperty property = Wrapped.UserProperties.Add(Name, OlUserPropertyType.olText, false, Type.Missing);
 
             // Set value according to type
             property.Value = Value;
@@ -99,7 +99,7 @@ namespace Workplace.Outlook_2007.Controller
         public override void SetDateTimeProperty(String Name, DateTime Value)
         {
             // Retrieve property (create it if needed) - always date type
-            UserProperty property = Wrapped.UserProperties.Add(Name, OlUserPropertyType.olDateTime, false, Type.Missing); ;
+            UserProperty property = Wrapped.UserProperties.Add(Name, OlUserPropertyType.olDateTime, false, Type.Missing);
 
             // Set value according to type
             property.Value = Value;

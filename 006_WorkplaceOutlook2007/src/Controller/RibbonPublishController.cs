@@ -39,7 +39,7 @@ namespace Workplace.Outlook_2007.Controller
         public override void Publish()
         {
             // Create a controller for current item
-            base.Publish(new MailItemWrapper((MailItem)((Inspector)application.ActiveInspector()).CurrentItem));
+            base.Publish(new MailItemWrapper((MailItem)application.ActiveInspector().CurrentItem));
         }
 
         #endregion
