@@ -60,7 +60,7 @@ namespace Workplace.Base
                         service.test();
 
                         // Ignore timeout for the calls that follow, which may wait on the user.
-                        service.Timeout = -1;
+                        service.Timeout = Timeout.Infinite;
 
                         // Return the proxy
                         return service;

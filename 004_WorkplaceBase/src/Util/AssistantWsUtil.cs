@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Threading;
 using System.Windows.Forms;
 using System.Web.Services;
 using System.Web.Services.Protocols;
@@ -139,8 +140,8 @@ namespace Workplace.Base.Util
 					// The service counts as usable only when test returns true; an exception
 					// counts as unavailable and is logged only in debug mode.
 					bool ok = testDelegate();
-					// -1 means no timeout: later calls may wait for the user's answer in a dialog.
-					service.Timeout = -1;
+					// No timeout: later calls may wait for the user's answer in a dialog.
+					service.Timeout = Timeout.Infinite;
 					return ok;
 				}
 				catch(Exception e)
