@@ -9,8 +9,8 @@ using Word = Microsoft.Office.Interop.Word;
 
 namespace DocumentTests
 {
-    // The jobs D1 to D5, B1 and B2 of the document add-ins, each run from the add-in's start in the
-    // example host against the assistant stand-in.
+    // What the document add-ins do, each run from the add-in's start in the example host against
+    // the assistant stand-in.
     public class DocumentJobTests
     {
         [Theory]
@@ -18,7 +18,7 @@ namespace DocumentTests
         [InlineData("word", "Open Document...", "Reports/q1.doc")]
         [InlineData("excel", "Open Document...", "Budget/plan.xls")]
         [InlineData("powerpoint", "Open Document...", "Decks/a.ppt")]
-        public void D1D3OpenAWorkingCopyAndTrackItUntilItCloses(string kind, string button, string file)
+        public void OpensAWorkingCopyAndTracksItUntilItCloses(string kind, string button, string file)
         {
             using (AssistantStandIn assistant = new AssistantStandIn())
             using (HostDomain host = new HostDomain(kind))
@@ -36,7 +36,7 @@ namespace DocumentTests
         }
 
         [Fact]
-        public void D2ANewWorkbookGoesToTheStoreThroughATemporaryCopyAndItsWorkingCopyOpens()
+        public void ANewWorkbookGoesToTheStoreThroughATemporaryCopyAndItsWorkingCopyOpens()
         {
             using (AssistantStandIn assistant = new AssistantStandIn())
             using (HostDomain excel = new HostDomain("excel2007"))
@@ -56,7 +56,7 @@ namespace DocumentTests
         }
 
         [Fact]
-        public void D4TheRibbonShowsItsTextsAndImagesAndEnablesPublishingOnlyWithAWorkbook()
+        public void TheRibbonShowsItsTextsAndImagesAndEnablesPublishingOnlyWithAWorkbook()
         {
             using (HostDomain excel = new HostDomain("excel2007"))
             {
@@ -76,7 +76,7 @@ namespace DocumentTests
         }
 
         [Fact]
-        public void D5WordShowsItsMenuAndHidesOutlooksOnWindowActivation()
+        public void WordShowsItsMenuAndHidesOutlooksOnWindowActivation()
         {
             using (HostDomain word = new HostDomain("word"))
             {
@@ -103,7 +103,7 @@ namespace DocumentTests
         }
 
         [Fact]
-        public void B1EachAddInLogsToItsOwnFileWithDebugLinesOnlyWhenAskedFor()
+        public void EachAddInLogsToItsOwnFileWithDebugLinesOnlyWhenAskedFor()
         {
             string flag = Path.Combine(AssistantStandIn.AssistantDir, "ms-office-debug");
             File.WriteAllText(flag, "");
@@ -125,7 +125,7 @@ namespace DocumentTests
         }
 
         [Fact]
-        public void B2WithoutTheAssistantTheUserIsToldAndNothingElseHappens()
+        public void WithoutTheAssistantTheUserIsToldAndNothingElseHappens()
         {
             File.Delete(Path.Combine(AssistantStandIn.AssistantDir, ".lockproperties"));
             using (HostDomain excel = new HostDomain("excel2007"))
